@@ -1,0 +1,10 @@
+namespace MWS_Library
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class AmazonReport
+    {
+        public AmazonReport() { }
+    }
+}
