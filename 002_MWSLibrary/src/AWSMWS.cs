@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using MWS_Config_Lib;
 
 namespace MWS_Library
 {

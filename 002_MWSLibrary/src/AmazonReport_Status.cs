@@ -58,12 +58,11 @@ namespace MWS_Library
             {
                 ReportStatus item = new ReportStatus
                 {
-                    ReportRequestId = sqlDataReader.GetValue(0).ToString(),
-                    StartDt = sqlDataReader.GetValue(1).ToString(),
-                    EndDt = sqlDataReader.GetValue(2).ToString(),
-                    UpdateDt = sqlDataReader.GetValue(3).ToString(),
-                    HistoryFile = sqlDataReader.GetValue(4).ToString(),
-                    GeneratedReportId = sqlDataReader.GetValue(5).ToString()
+                    ReportRequestId = sqlDataReader.GetValue(6).ToString(),
+                    StartDt = sqlDataReader.GetValue(7).ToString(),
+                    EndDt = sqlDataReader.GetValue(8).ToString(),
+                    UpdateDt = sqlDataReader.GetValue(9).ToString(),
+                    GeneratedReportId = sqlDataReader.GetValue(10).ToString()
                 };
 
                 reportStatus.Add(item);

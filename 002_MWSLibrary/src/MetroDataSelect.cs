@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.Reflection;
-using MWS_Config_Lib;
 
 
 namespace MWS_Library
