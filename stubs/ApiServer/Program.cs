@@ -105,11 +105,12 @@ namespace ApiServer
         private static string Handle(HttpListenerRequest request, ref int code)
         {
             string path = request.Url.AbsolutePath;
-            JObject body;
+            string text;
             using (var reader = new StreamReader(request.InputStream, Encoding.UTF8))
             {
-                body = JObject.Parse(reader.ReadToEnd());
+                text = reader.ReadToEnd();
             }
+            var body = JsonConvert.DeserializeObject<JObject>(text, new JsonSerializerSettings { DateParseHandling = DateParseHandling.None });
             User user = users.FirstOrDefault(u => u.UserId == (string)body["UserId"]);
             JToken reply;
             if (!path.StartsWith("/api/amazon/"))
@@ -123,7 +124,7 @@ namespace ApiServer
             }
             else
             {
-                reply = Api(path, body, user);
+                reply = Api(path, text, body, user);
             }
             if (reply == null)
             {
@@ -147,7 +148,7 @@ namespace ApiServer
             return new JObject { [upperStatusPaths.Contains(path) ? "Status" : "status"] = status };
         }
 
-        private static JToken Api(string path, JObject body, User user)
+        private static JToken Api(string path, string text, JObject body, User user)
         {
             JObject ok = Status(path, "OK");
             string type = (string)body["Type"];
@@ -218,7 +219,7 @@ namespace ApiServer
                 case "/api/amazon/feed/log":
                 case "/api/amazon/report/log":
                 case "/api/amazon/report/exception":
-                    File.AppendAllText(logFile, path + " " + body.ToString(Formatting.None) + Environment.NewLine);
+                    File.AppendAllText(logFile, path + " " + text.Trim() + Environment.NewLine);
                     return ok;
             }
             return null;
