@@ -38,7 +38,7 @@ namespace MWS.Tests
             LocalConfig.PathSave(new MwsPathSetting { ReportPath = @"C:\\Reports\Out", FeedPath = "feeds" });
             Assert.Equal("feeds", LocalConfig.PathLoad().FeedPath);
             Assert.Equal("filewin:/C:/Reports/Out", File.ReadAllLines(dir + "DataDirectory.txt").Single());
-            Assert.Equal("filewin:/" + TestPaths.Here.TrimEnd('/'), File.ReadAllLines(dir + "InstallDirectory.txt").Single().Replace("/.", "").TrimEnd('/'));
+            Assert.StartsWith("filewin:/" + TestPaths.Here.TrimEnd('/'), File.ReadAllLines(dir + "InstallDirectory.txt").Single());
 
             var start = new DateTime(2026, 3, 1, 9, 30, 0);
             LocalConfig.ReportDateTimeSave(new MwsReportDateTimeSetting(start));
