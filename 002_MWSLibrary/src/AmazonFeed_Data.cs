@@ -102,9 +102,10 @@ namespace MWS_Library
 
                     // Throws if the config file is missing, which also cancels the mail through
                     // the outer catch.
-                    FileStream fs = new FileStream(_OwnPath + @"SendEmailAdvanced.config", FileMode.Open, FileAccess.Read);
-                    settings = (AdvancedSettings)serializer.Deserialize(fs);
-                    fs.Close();
+                    using (FileStream fs = new FileStream(_OwnPath + @"SendEmailAdvanced.config", FileMode.Open, FileAccess.Read))
+                    {
+                        settings = (AdvancedSettings)serializer.Deserialize(fs);
+                    }
                     //ストリームの閉じる
 
                     //bodyプロパティ作成
@@ -173,6 +174,7 @@ namespace MWS_Library
             catch (Exception)
             {
                 //入力ファイルの削除に失敗
+                return false;
             }
 
             return true;
@@ -331,11 +333,13 @@ namespace MWS_Library
                     sw.Close();
                 }
             }
-            catch (System.IO.FileNotFoundException)
+            catch (System.IO.FileNotFoundException ex)
             {
+                this._log.ErrorWrite(this, MethodBase.GetCurrentMethod(), ex.ToString(), this._InFile);
             }
-            catch (System.IO.IOException)
+            catch (System.IO.IOException ex)
             {
+                this._log.ErrorWrite(this, MethodBase.GetCurrentMethod(), ex.ToString(), this._InFile);
             }
         }
 
@@ -412,11 +416,15 @@ namespace MWS_Library
                         sw.Close();
                     }
                 }
-                catch (System.IO.FileNotFoundException)
+                catch (System.IO.FileNotFoundException ex)
                 {
+                    this._log.ErrorWrite(this, MethodBase.GetCurrentMethod(), ex.ToString(), this._InFile);
+                    return false;
                 }
-                catch (System.IO.IOException)
+                catch (System.IO.IOException ex)
                 {
+                    this._log.ErrorWrite(this, MethodBase.GetCurrentMethod(), ex.ToString(), this._InFile);
+                    return false;
                 }
             }
 

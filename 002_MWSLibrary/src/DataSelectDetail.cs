@@ -79,7 +79,7 @@ namespace MWS_Library
             }
             else
             {
-                detail.Add(FeedName, 0);
+                detail.Add(FeedName, (int)numericUpDown1.Value);
                 numericUpDown1.Value = detail[FeedName];
             }
 

@@ -322,9 +322,7 @@ namespace MWS_Library
             ExceptionRecord ex_record = new ExceptionRecord(
                 RequestUid, UserId, Performer, MachineInfo, execName, 
                 ex.ErrorCode, ex.Message, ex.StatusCode, ex.ErrorType, ex.RequestId, ex.XML, ex.ResponseHeaderMetadata);
-            // Feed exceptions go to the report exception endpoint, the same path that
-            // Report_Exception uses.
-            string url = MWS_Config.Config.ServiceMethod + MWS_Config.Config.ServiceHost + "/api/amazon/report/exception";
+            string url = MWS_Config.Config.ServiceMethod + MWS_Config.Config.ServiceHost + "/api/amazon/feed/exception";
             string auth_key = sender.MakeAuthKey(MarketplaceId, MerchantId);
             
             // OBJECT ==> JSON

@@ -48,7 +48,8 @@ namespace MWS_Library
             // an empty string.
             string info = "";
             ManagementClass mc = new ManagementClass("Win32_OperatingSystem");
-            foreach (ManagementObject mo in mc.GetInstances())
+            ManagementObjectCollection moc = mc.GetInstances();
+            foreach (ManagementObject mo in moc)
             {
                 info = "Name[" + mo["Name"]
                     + "]Version[" + mo["Version"]
@@ -57,7 +58,10 @@ namespace MWS_Library
                     + "]Serial[" + mo["SerialNumber"]
                     + "]InstallDate[" + mo["InstallDate"]
                     + "]LastBootUp[" + mo["LastBootUpTime"] + "]||";
+                mo.Dispose();
             }
+            moc.Dispose();
+            mc.Dispose();
             return info;
         }
         /// <summary>
@@ -301,7 +305,7 @@ namespace MWS_Library
                             using (var plainText = new StreamReader(cryptStream))
                             {
                                 //複合化を行う。
-                                plain = plainText.ReadLine();
+                                plain = plainText.ReadToEnd();
                             }
                         }
                         return plain;
@@ -333,9 +337,9 @@ namespace MWS_Library
             /// <param name="DestDirectory"></param>
             public void LoggingFile(string[] SourceFiles, string DestDirectory, string ArchiveFile)
             {
-                // Backslashes are stripped from both ends, so the path joins below insert exactly
-                // one.
-                DestDirectory = DestDirectory.Trim(new char[] { '\\' });
+                // Trailing backslashes are stripped, so the path joins below insert exactly one; the
+                // leading ones of a share or rooted path stay.
+                DestDirectory = DestDirectory.TrimEnd(new char[] { '\\' });
                 //コピー元のファイルをコピー先に書き出す
 
                 foreach (string s in SourceFiles)

@@ -35,9 +35,10 @@ namespace MWS_Library
             if (File.Exists(dir + "check_status.config") == true)
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(CheckStatus));
-                FileStream fs = OpenConfig(dir + "check_status.config", FileMode.Open);
-                settings = (CheckStatus)serializer.Deserialize(fs);
-                fs.Close();
+                using (FileStream fs = OpenConfig(dir + "check_status.config", FileMode.Open))
+                {
+                    settings = (CheckStatus)serializer.Deserialize(fs);
+                }
             }
             else
             {
@@ -107,9 +108,10 @@ namespace MWS_Library
              if (File.Exists(dir + "ainfo.config") == true)
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(MwsSettings));
-                FileStream fs = OpenConfig(dir + "ainfo.config", FileMode.Open);
-                settings = (MwsSettings)serializer.Deserialize(fs);
-                fs.Close();
+                using (FileStream fs = OpenConfig(dir + "ainfo.config", FileMode.Open))
+                {
+                    settings = (MwsSettings)serializer.Deserialize(fs);
+                }
             }
             else
             {
@@ -137,9 +139,10 @@ namespace MWS_Library
              if (File.Exists(dir + "ainfo.config") == true)
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(MwsSettings));
-                FileStream fs = OpenConfig(dir + "ainfo.config", FileMode.Open);
-                settings = (MwsSettings)serializer.Deserialize(fs);
-                fs.Close();
+                using (FileStream fs = OpenConfig(dir + "ainfo.config", FileMode.Open))
+                {
+                    settings = (MwsSettings)serializer.Deserialize(fs);
+                }
 
                 foreach (MwsSetting item in settings.Items)
                 {
@@ -237,9 +240,10 @@ namespace MWS_Library
             XmlSerializer serializer = new XmlSerializer(typeof(ReportSettings));
             // FileMode.Open throws when ReportType.config is absent. Unlike the settings files, no
             // default is created here.
-            FileStream fs = OpenConfig(dir + "ReportType.config", FileMode.Open);
-            settings = (ReportSettings)serializer.Deserialize(fs);
-            fs.Close();
+            using (FileStream fs = OpenConfig(dir + "ReportType.config", FileMode.Open))
+            {
+                settings = (ReportSettings)serializer.Deserialize(fs);
+            }
             return settings;
         }
 

@@ -325,10 +325,9 @@ namespace MWS_Library
             args.FeedType = FeedType;
             args.MwsAuthToken = MwsAuthToken;
 
-            // The reader is never disposed, so the file handle stays open until the object is
-            // finalized.
             StreamReader stream1 = new StreamReader(FilePath, Encoding.GetEncoding("shift_jis"));
             string strBuffer = stream1.ReadToEnd();
+            stream1.Close();
             args.Data = Convert.ToBase64String(Encoding.UTF8.GetBytes(strBuffer));
 
             string argsString;

@@ -393,7 +393,7 @@ namespace MWS_Library
             string url = Config.ServiceMethod + Config.ServiceHost + "/api/amazon/zaikokun/controller";
             string auth_key = MakeAuthKey(MarketplaceId, MerchantId);
 
-            string sendString = "{ \"UserId\" : \"" + UserId + "\", \"Type\" : \"UPDATE\", \"ZaikokunMail\" : \"" + ZaikokunMail + "\" }";
+            string sendString = "{ \"UserId\" : " + JsonConvert.ToString( UserId ) + ", \"Type\" : \"UPDATE\", \"ZaikokunMail\" : " + JsonConvert.ToString( ZaikokunMail ) + " }";
 
             string line = ToApi( url, auth_key, sendString );
             MemoryStream memoryStream = new MemoryStream( Encoding.UTF8.GetBytes( line ) );
@@ -501,7 +501,7 @@ namespace MWS_Library
 
             ReportSetting setting = new ReportSetting();
 
-            string sendString = "{ \"Type\" : \"UPDATE\", \"UserId\" : \"" + UserId + "\", \"ReportType\" : \"" + ReportType + "\", \"LastDateTime\" : \"" + LastDateTime + "\", \"StartDateTime\" : \"" + StartDateTime + "\" }";
+            string sendString = "{ \"Type\" : \"UPDATE\", \"UserId\" : \"" + UserId + "\", \"ReportType\" : \"" + ReportType + "\", \"LastDateTime\" : \"" + LastDateTime.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "\", \"StartDateTime\" : \"" + StartDateTime.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "\" }";
 
             string line = ToApi(url, auth_key, sendString);
             MemoryStream memoryStream = new MemoryStream(Encoding.UTF8.GetBytes(line));
@@ -532,7 +532,7 @@ namespace MWS_Library
         /// <returns></returns>
         public AmazonUserMailResult UpdateUserMailConfig( string UserId, string MarketplaceId, string MerchantId, string mail )
         {
-            string sendString = "{ \"Type\" : \"UPDATE\", \"UserId\" : \"" + UserId + "\", \"Mail\" : \"" + mail + "\" }";
+            string sendString = "{ \"Type\" : \"UPDATE\", \"UserId\" : " + JsonConvert.ToString( UserId ) + ", \"Mail\" : " + JsonConvert.ToString( mail ) + " }";
             return UserMailConfigController( MarketplaceId, MerchantId, sendString );
         }
 
@@ -734,10 +734,18 @@ namespace MWS_Library
             // リトライ処理をおこなう
             for ( int i = 0; i < Retry; ++i )
             {
-                task = Task.Run( () =>
+                // A connection error or timeout is retried like an error status; the last
+                // attempt's exception still reaches the caller.
+                try
                 {
-                    return HttpPostJson( url, auth_key, data );
-                } ).Result;
+                    task = Task.Run( () =>
+                    {
+                        return HttpPostJson( url, auth_key, data );
+                    } ).Result;
+                }
+                catch ( AggregateException ) when ( i + 1 < Retry )
+                {
+                }
 
                 // エラー発生してなかったら処理終了させる
                 if ( task.StatusCode == HttpStatusCode.OK )

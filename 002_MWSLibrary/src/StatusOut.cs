@@ -14,7 +14,7 @@ namespace MWS_Library
         {
             string strLine = (string)obj;
 
-            strOut += DateTime.Now.ToString() + ",\"" + strLine + "\r\n";
+            strOut += DateTime.Now.ToString() + ",\"" + strLine + "\"\r\n";
         }
 
         public void Write()
@@ -27,6 +27,7 @@ namespace MWS_Library
             fs.Flush();
             fs.Close();
             fs.Dispose();
+            strOut = "";
         }
     }
 

@@ -40,7 +40,8 @@ namespace MWS_Library
 
             SQLiteCommand command = db.CreateCommand();
             command.CommandText = Query;
-            return command.ExecuteReader();
+            // Closing the reader closes its connection too.
+            return command.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
         }
 
         /// <summary>

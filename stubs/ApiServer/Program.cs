@@ -67,7 +67,8 @@ namespace ApiServer
         private static readonly Dictionary<string, JObject> reportRequests = new Dictionary<string, JObject>();
         private static readonly string[] upperStatusPaths = {
             "/api/amazon/user/controller", "/api/amazon/feed/type/user", "/api/amazon/report/type/user",
-            "/api/amazon/zaikokun/controller", "/api/amazon/feed/log", "/api/amazon/report/log", "/api/amazon/report/exception" };
+            "/api/amazon/zaikokun/controller", "/api/amazon/feed/log", "/api/amazon/report/log", "/api/amazon/report/exception",
+            "/api/amazon/feed/exception" };
 
         private static void Main(string[] args)
         {
@@ -219,6 +220,7 @@ namespace ApiServer
                 case "/api/amazon/feed/log":
                 case "/api/amazon/report/log":
                 case "/api/amazon/report/exception":
+                case "/api/amazon/feed/exception":
                     File.AppendAllText(logFile, path + " " + text.Trim() + Environment.NewLine);
                     return ok;
             }

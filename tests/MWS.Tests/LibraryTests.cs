@@ -105,6 +105,7 @@ namespace MWS.Tests
             auto.EndStatus("R9");
             Assert.Equal("R10", Assert.Single(auto.GetActiveStatus()).ReportRequestId);
             Assert.Equal("R11", Assert.Single(manual.GetActiveStatus()).ReportRequestId);
+            Assert.Equal(0, TestPaths.OpenHandles("status_report.db"));
         }
 
         [Fact]
@@ -161,6 +162,13 @@ namespace MWS.Tests
             data.ReturnProc();
             Assert.Equal(Header + "SKU1\t5\r\nSKU2\t0\r\n" + Header + "SKU1\t5\r\nSKU2\t0\r\nSKU3\t7\r\n", File.ReadAllText(retry, ShiftJis));
 
+            var lost = new AmazonFeed_Data("A", Path.Combine(dir, "missing", "retry.txt"),
+                new Feed_Log("uid-retry-lost", "user1", "tester", "machine", "MARKET1", "MERCHANT1", "A"), Path.Combine(dir, "error.log"));
+            lost.SetInFilePath(inFile);
+            Assert.True(lost.Convert_InFile_to_DataTable(inFile));
+            lost.ReturnProc();
+            Assert.Contains(File.ReadAllLines(TestPaths.ApiLog), l => l.Contains("\"RequestUid\":\"uid-retry-lost\"") && l.Contains("\"Type\":\"error\""));
+
             Assert.True(data.DeleteInFile());
             Assert.False(File.Exists(inFile));
             Assert.False(data.Convert_InFile_to_DataTable(inFile));
@@ -212,6 +220,7 @@ namespace MWS.Tests
             Assert.NotEqual("secret text", cipher);
             Assert.Equal("secret text", Library.Decrypt(cipher, "iv-value", "key-value"));
             Assert.Equal("not a cipher", Library.Decrypt("not a cipher", "iv-value", "key-value"));
+            Assert.Equal("two\r\nlines", Library.Decrypt(Library.Encrypt("two\r\nlines", "iv-value", "key-value"), "iv-value", "key-value"));
         }
 
         [Fact]
@@ -231,7 +240,7 @@ namespace MWS.Tests
             File.WriteAllText(Path.Combine(dir, "b.txt"), "B");
             string zipPath = Path.Combine(dir, "log.zip");
 
-            new Library.Logging().LoggingFile(new[] { Path.Combine(dir, "a.txt"), Path.Combine(dir, "missing.txt"), Path.Combine(dir, "b.txt") }, dest, zipPath);
+            new Library.Logging().LoggingFile(new[] { Path.Combine(dir, "a.txt"), Path.Combine(dir, "missing.txt"), Path.Combine(dir, "b.txt") }, dest.Replace('/', '\\'), zipPath);
 
             string[] copies = Directory.GetFiles(dest).Select(Path.GetFileName).OrderBy(n => n).ToArray();
             Assert.Equal(2, copies.Length);
@@ -254,7 +263,7 @@ namespace MWS.Tests
             status.Write();
             string[] lines = File.ReadAllLines(sts);
             Assert.Equal(2, lines.Length);
-            Assert.EndsWith(",\"second", lines[1]);
+            Assert.EndsWith(",\"second\"", lines[1]);
             Assert.True(DateTime.Parse(lines[0].Split(new[] { ",\"" }, StringSplitOptions.None)[0]) <= DateTime.Now);
         }
     }

@@ -93,6 +93,11 @@ namespace MWS.Tests
                 panel.chkListDataType.SelectedIndex = 0;
                 Assert.Equal(120, panel.numericUpDown1.Value);
                 Assert.Equal(new Dictionary<string, int> { { "A", 120 }, { "B", 60 } }, detail);
+
+                var swapped = new Dictionary<string, int>();
+                panel.SetDetail(swapped);
+                panel.numericUpDown1.Value = 90;
+                Assert.Equal(90, swapped["A"]);
             }
         }
     }

@@ -3,7 +3,10 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Net.Sockets;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using MarketplaceWebService;
 using MarketplaceWebService.Model;
@@ -40,6 +43,29 @@ namespace MWS.Tests
             FeedNames refused = new ServerConfig(2, 10).GetUserFeedAuth(User, "OTHER", Merchant);
             Assert.Equal("NG", refused.Status);
             Assert.Null(refused.Values);
+        }
+
+        [Fact]
+        public void ApiCallIsRetriedAfterAConnectionError()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+            probe.Stop();
+            var listener = new HttpListener();
+            listener.Prefixes.Add(url);
+            Task late = Task.Run(() =>
+            {
+                Thread.Sleep(300);
+                listener.Start();
+                HttpListenerContext context = listener.GetContext();
+                byte[] reply = Encoding.UTF8.GetBytes("{\"Status\":\"OK\"}");
+                context.Response.OutputStream.Write(reply, 0, reply.Length);
+                context.Response.Close();
+            });
+            Assert.Equal("{\"Status\":\"OK\"}", new ServerConfig(10, 200).ToApi(url, "key", "{}"));
+            late.Wait();
+            listener.Close();
         }
 
         [Fact]
@@ -105,6 +131,7 @@ namespace MWS.Tests
             var relay = new MwsServer();
             MwsServer.JsonResult submitted = relay.SubmitFeedRequest(User, Market, Merchant, "A", file, Token);
             Assert.Equal("OK", submitted.Status);
+            Assert.Equal(0, TestPaths.OpenHandles(file));
             string id = XElement.Parse(submitted.Xml).Descendants("FeedSubmissionId").Single().Value;
             Assert.Contains(id, XElement.Parse(relay.GetFeedSubmissionList(User, Market, Merchant, Token).Xml).Descendants("FeedSubmissionId").Select(e => e.Value));
 
@@ -153,9 +180,10 @@ namespace MWS.Tests
             Assert.Contains(lines, l => l.Contains("\"Message\":\"feed message\"") && l.Contains("\"FeedSubmissionId\":\"F1\"") && l.Contains("\"FeedType\":\"A\""));
             Assert.StartsWith("/api/amazon/report/log ", record("uid-report"));
             Assert.Contains(lines, l => l.Contains("\"Message\":\"report message\"") && l.Contains("\"GeneratedReportId\":\"G1\"") && l.Contains("\"StartDateTime\":\"2026\\/01\\/01 00:00:00\""));
+            Assert.StartsWith("/api/amazon/feed/exception ", record("uid-feed-ex"));
+            Assert.StartsWith("/api/amazon/report/exception ", record("uid-report-ex"));
             foreach (string uid in new[] { "uid-feed-ex", "uid-report-ex" })
             {
-                Assert.StartsWith("/api/amazon/report/exception ", record(uid));
                 Assert.Contains("\"ErrorCode\":\"RequestThrottled\"", record(uid));
                 Assert.Contains("\"HttpStatusCode\":\"ServiceUnavailable\"", record(uid));
                 Assert.Contains("\"Metadata\":\"RequestId: REQ1, Timestamp: 2026-12-13T00:00:00Z\"", record(uid));

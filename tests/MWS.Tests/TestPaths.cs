@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using Xunit;
 
@@ -40,6 +43,21 @@ namespace MWS.Tests
                 Thread.Sleep(100);
             }
             return File.Exists(path) ? File.ReadAllLines(path) : new string[0];
+        }
+
+        [DllImport("libc")]
+        private static extern IntPtr readlink(string path, byte[] buffer, IntPtr size);
+
+        /// <summary>How many of this process's open file descriptors point at the file.</summary>
+        public static int OpenHandles(string file)
+        {
+            string full = Path.GetFullPath(file);
+            var buffer = new byte[4096];
+            return Directory.GetFiles("/proc/self/fd").Count(fd =>
+            {
+                long length = (long)readlink(fd, buffer, (IntPtr)buffer.Length);
+                return length > 0 && Encoding.UTF8.GetString(buffer, 0, (int)length) == full;
+            });
         }
     }
 }
