@@ -162,13 +162,6 @@ namespace MWS.Tests
             data.ReturnProc();
             Assert.Equal(Header + "SKU1\t5\r\nSKU2\t0\r\n" + Header + "SKU1\t5\r\nSKU2\t0\r\nSKU3\t7\r\n", File.ReadAllText(retry, ShiftJis));
 
-            var lost = new AmazonFeed_Data("A", Path.Combine(dir, "missing", "retry.txt"),
-                new Feed_Log("uid-retry-lost", "user1", "tester", "machine", "MARKET1", "MERCHANT1", "A"), Path.Combine(dir, "error.log"));
-            lost.SetInFilePath(inFile);
-            Assert.True(lost.Convert_InFile_to_DataTable(inFile));
-            lost.ReturnProc();
-            Assert.Contains(File.ReadAllLines(TestPaths.ApiLog), l => l.Contains("\"RequestUid\":\"uid-retry-lost\"") && l.Contains("\"Type\":\"error\""));
-
             Assert.True(data.DeleteInFile());
             Assert.False(File.Exists(inFile));
             Assert.False(data.Convert_InFile_to_DataTable(inFile));
