@@ -15,7 +15,7 @@ namespace MWS.Tests
     /// </summary>
     public class LauncherTests : IDisposable
     {
-        private static readonly string Launcher = TestPaths.Output("001_MWSFeedRun");
+        private static readonly string Launcher = TestPaths.Output("MWS_Feed_Run");
         private static readonly string Settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Example Systems", "MWS");
         private readonly string feeds = TestPaths.NewFolder();
         private readonly string feedLog = Path.Combine(Launcher, "MWS_Feed.log");
