@@ -139,7 +139,7 @@ namespace MWS_Library
                     {
                         // The mail program is started whether or not the CSV write succeeded; it
                         // is not waited on.
-                        System.Diagnostics.Process pr = System.Diagnostics.Process.Start(_OwnPath + @"SendEmailError.exe");
+                        System.Diagnostics.Process.Start(_OwnPath + @"SendEmailError.exe");
                     }
                     catch (Exception)
                     {

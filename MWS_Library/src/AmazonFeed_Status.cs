@@ -117,7 +117,7 @@ namespace MWS_Library
             // Single quotes are doubled so the ID stays one SQL string literal; null is treated as
             // an empty ID.
             string sql = "SELECT count(*) FROM " + AmazonFeed_Status.TABLE_NAME + " WHERE feedSubmissionId = '" + (feedSubmissionId ?? "").Replace("'", "''") + "'";
-            System.Data.Common.DbDataReader sqlDataReader = (System.Data.Common.DbDataReader)db.Select(sql);
+            SQLiteDataReader sqlDataReader = db.Select(sql);
             sqlDataReader.Read();
             int count = sqlDataReader.GetInt32(0);
             sqlDataReader.Close();

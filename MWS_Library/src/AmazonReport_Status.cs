@@ -189,7 +189,7 @@ namespace MWS_Library
             // The existence check ignores mode and merchant, so an ID present under another mode
             // blocks the insert.
             string sql = "SELECT count(*) FROM " + AmazonReport_Status.TABLE_NAME + " WHERE reportRequestId = '" + (reportRequestId ?? "").Replace("'", "''") + "'";
-            System.Data.Common.DbDataReader sqlDataReader = (System.Data.Common.DbDataReader)db.Select(sql);
+            SQLiteDataReader sqlDataReader = db.Select(sql);
             sqlDataReader.Read();
             int count = sqlDataReader.GetInt32(0);
             sqlDataReader.Close();

@@ -73,8 +73,7 @@ namespace MWS_Library
 
         private void metroTile1_Click(object sender, EventArgs e)
         {
-            MwsPathSetting pathSet = new MwsPathSetting();
-            pathSet = LocalConfig.PathLoad();
+            MwsPathSetting pathSet = LocalConfig.PathLoad();
 
 
             // When IsZaikokun is set, the task file is not written until a mail address is
@@ -139,7 +138,6 @@ namespace MWS_Library
                 autoSchedulerXml += "</Exec>";
                 autoSchedulerXml += "</Actions>";
                 autoSchedulerXml += "</Task>";
-                string processDir = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
 
                 // Slashes in the display name become underscores so the name cannot add folders to
                 // the path; an existing file of the same name is overwritten.

@@ -325,9 +325,9 @@ namespace MWS_Library
             args.FeedType = FeedType;
             args.MwsAuthToken = MwsAuthToken;
 
-            StreamReader stream1 = new StreamReader(FilePath, Encoding.GetEncoding("shift_jis"));
-            string strBuffer = stream1.ReadToEnd();
-            stream1.Close();
+            StreamReader fileReader = new StreamReader(FilePath, Encoding.GetEncoding("shift_jis"));
+            string strBuffer = fileReader.ReadToEnd();
+            fileReader.Close();
             args.Data = Convert.ToBase64String(Encoding.UTF8.GetBytes(strBuffer));
 
             string argsString;
@@ -538,7 +538,6 @@ namespace MWS_Library
         //  HTTP Common Method
         public async Task<HttpResponseModel> HttpPostJson(string url, string data)
         {
-            string request = data;
             using (HttpClient client = new HttpClient())
             {
                 // These ServicePointManager settings are process-wide. Every call resets them and
@@ -552,7 +551,7 @@ namespace MWS_Library
                 //  タイムアウトしてもリトライしない
                 client.Timeout = TimeSpan.FromMilliseconds(this.TimeOut);
 
-                StringContent data1 = new StringContent(request, Encoding.UTF8, "application/json");
+                StringContent data1 = new StringContent(data, Encoding.UTF8, "application/json");
                 HttpResponseMessage result = await client.PostAsync(url, data1);
                 response.StatusCode = result.StatusCode;
                 response.Response = (await result.Content.ReadAsStringAsync());
@@ -564,8 +563,7 @@ namespace MWS_Library
         //  タイムアウトを設けて同期的にリクエストを送信する
         public string ToServer(string url, string data)
         {
-            HttpResponseModel response = new HttpResponseModel();
-            response = Task.Run(() =>
+            HttpResponseModel response = Task.Run(() =>
             {
                 return HttpPostJson(url, data);
             }).Result;

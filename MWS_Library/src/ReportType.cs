@@ -70,7 +70,7 @@ namespace MWS_Library
         public static string _GET_FBA_FULFILLMENT_INBOUND_NONCOMPLIANCE_DATA_ = @"_GET_FBA_FULFILLMENT_INBOUND_NONCOMPLIANCE_DATA_";
         public static string _GET_FBA_HAZMAT_STATUS_CHANGE_DATA_ = @"_GET_FBA_HAZMAT_STATUS_CHANGE_DATA_";
 
-        public static string _GET_FBA_ESTIMATED_FBA_REES_TXT_DATA_ = @"_GET_FBA_ESTIMATED_FBA_FEES_TXT_DATA_";
+        public static string _GET_FBA_ESTIMATED_FBA_FEES_TXT_DATA_ = @"_GET_FBA_ESTIMATED_FBA_FEES_TXT_DATA_";
         public static string _GET_FBA_REIMBURSEMENTS_DATA_ = @"_GET_FBA_REIMBURSEMENTS_DATA_";
         public static string _GET_FBA_FULFILLMENT_CUSTOMER_RETURNS_DATA_ = @"_GET_FBA_FULFILLMENT_CUSTOMER_RETURNS_DATA_";
 
@@ -131,7 +131,6 @@ namespace MWS_Library
         {
             // The constructor sets nothing; the strings start as null, color starts as
             // default(Color) and buttonenable starts as false.
-            ;
         }
     }
 

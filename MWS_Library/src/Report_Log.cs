@@ -506,7 +506,6 @@ namespace MWS_Library
             // from the record's own fields.
             string auth_key = sender.MakeAuthKey(MarketplaceId, MerchantId);
 
-            ReportSetting t = new ReportSetting();
             // OBJECT ==> JSON
             string jsonDocument;
             // The serializer writes into the MemoryStream and the StreamReader reads the same

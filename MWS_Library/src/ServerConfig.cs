@@ -370,8 +370,6 @@ namespace MWS_Library
             string url = Config.ServiceMethod + Config.ServiceHost + "/api/amazon/report/type/controller";
             string auth_key = MakeAuthKey(MarketplaceId, MerchantId);
 
-            ReportSetting setting = new ReportSetting();
-
             string sendString = "{ \"Type\" : \"GET\", \"UserId\" : \"" + UserId + "\", \"ReportType\" : \"" + ReportType + "\" }";
 
             string line = ToApi(url, auth_key, sendString);
@@ -499,8 +497,6 @@ namespace MWS_Library
             string url = Config.ServiceMethod + Config.ServiceHost + "/api/amazon/report/type/controller";
             string auth_key = MakeAuthKey(MarketplaceId, MerchantId);
 
-            ReportSetting setting = new ReportSetting();
-
             string sendString = "{ \"Type\" : \"UPDATE\", \"UserId\" : \"" + UserId + "\", \"ReportType\" : \"" + ReportType + "\", \"LastDateTime\" : \"" + LastDateTime.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "\", \"StartDateTime\" : \"" + StartDateTime.ToString("yyyy/MM/dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "\" }";
 
             string line = ToApi(url, auth_key, sendString);
@@ -566,8 +562,6 @@ namespace MWS_Library
             string url = Config.ServiceMethod + Config.ServiceHost + "/api/amazon/user/controller";
             string auth_key = MakeAuthKey( MarketplaceId, MerchantId );
 
-            AmazonUserResult result = new AmazonUserResult();
-
             string sendString = "{ \"UserId\" : \"" + UserId + "\" }";
 
             string line = ToApi(url, auth_key, sendString);
@@ -586,8 +580,6 @@ namespace MWS_Library
         {
             string url = Config.ServiceMethod + Config.ServiceHost + "/api/amazon/report/auto/setting";
             string auth_key = MakeAuthKey( MarketplaceId, MerchantId );
-
-            AmazonAutoSettingResult result = new AmazonAutoSettingResult();
 
             string sendString = "{ \"UserId\" : \"" + UserId + "\" }";
 
@@ -698,7 +690,6 @@ namespace MWS_Library
         /// <returns></returns>
         public async Task<HttpResponseModel> HttpPostJson( string url, string auth_key, string data )
         {
-            string strJson = data;
             using (var client = new HttpClient())
             {
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
@@ -710,7 +701,7 @@ namespace MWS_Library
                 client.DefaultRequestHeaders.Add( "authorization", auth_key );
 
                 // HttpContentクラスを派生したStringContentにする
-                var request = new StringContent( strJson, Encoding.UTF8, "application/json" );
+                var request = new StringContent( data, Encoding.UTF8, "application/json" );
 
                 // POST送信する.
                 var result = await client.PostAsync( url, request );
